@@ -37,7 +37,7 @@ public abstract class Play : IDisposable
     }
 
     protected string ToMenu() { return Start() + Run("tap btnStart", "wait 1.1"); }
-    protected string ToLevel(int level, int sublevel) { return ToMenu() + Run("tap btnPlay", "level " + level + " " + sublevel, "wait 0.6"); }
+    protected string ToLevel(int level, int sublevel) { return ToMenu() + Run("tap btnPlay", "level " + level + " " + sublevel, "wait 1.1"); }
 
     // Takes star 1 and walks into the exit; the score has counted up after the wait.
     protected string Finish(bool star = true)
@@ -45,6 +45,7 @@ public abstract class Play : IDisposable
         return Run(star ? "move Player 4 2" : "wait 0", "wait 0.05", "move Player 12 0.5", "wait 0.05") + Run("wait 3");
     }
 
+    protected string Printed { get { return printed.ToString(); } }
     protected static T Get<T>(string name) { GameObject go = GameObject.Find(name); return go == null ? default(T) : go.GetComponent<T>(); }
     protected static bool Shown(string name) { return GameObject.Find(name) != null; }
     protected static string Text(string name) { return Get<UILabel>(name).text; }
