@@ -133,7 +133,6 @@ public static class Scenes
         Button("btnBuyClose", m.pnlBuy, m.HideBuy);
 
         m.btnPlay = Opens("btnPlay", m.pnlMain, m.pnlMain, m.pnlSubmenu, m.ShowSubmenu);
-        m.btnPlay.GetComponents<UIPlayTween>()[1].tweenGroup = 2;
         Opens("btnStatistics", m.pnlMain, m.pnlMain, m.pnlStatistics);
         Opens("btnAchievements", m.pnlMain, m.pnlMain, m.pnlAchievement);
         Opens("btnLanguage", m.pnlMain, m.pnlMain, m.pnlLanguage);
@@ -198,7 +197,9 @@ public static class Scenes
         Make("Lock", button);
         m.goMenuItem = Engine.Prefab(item).transform;
 
-        Make("UIGrid", Make("ScrollView", Make("pnlList", Make("content", m.pnlAchievement)))).transform.parent.gameObject.AddComponent<UIScrollView>();
+        GameObject list = Make("ScrollView", Make("pnlList", Make("content", m.pnlAchievement)));
+        list.AddComponent<UIScrollView>();
+        Make("UIGrid", list);
         GameObject row = Make("AchievementItem");
         row.AddComponent<UIDragScrollView>();
         Label("MainLabel", row, "");
@@ -312,8 +313,9 @@ public static class Scenes
         // The exit pulls a sweeper in with a copy of its own scale and spin tweens.
         GameObject exit = Make("Exit", null, 12, 0.5f);
         Box(exit, 1, 1, true);
-        exit.AddComponent<LevelTrigger>().effect = Make("ExitEffect", exit);
-        exit.GetComponent<LevelTrigger>().effect.AddComponent<ParticleSystem>();
+        GameObject burst = Make("ExitEffect", exit);
+        burst.AddComponent<ParticleSystem>();
+        exit.AddComponent<LevelTrigger>().effect = burst;
         TweenScale shrink = exit.AddComponent<TweenScale>();
         shrink.from = new Vector3(1, 1, 1);
         shrink.duration = 0.3f;
@@ -366,7 +368,7 @@ public static class Scenes
         Props("PropSpawnerV", BackgroundPropSpawner.Direction.Vertical, -20, -10, 6, 3);
 
         Make("MainCamera").AddComponent<FollowPlayer>().offset = new Vector3(0, 0, -10);
-        Make("lblFPS").AddComponent<UILabel>().gameObject.AddComponent<FPSCounterNGUI>();
+        Label("lblFPS", null).gameObject.AddComponent<FPSCounterNGUI>();
     }
 
     // Clouds drift across a 10x4 area; bubbles rise through a 6x4 one, showCount at a time.

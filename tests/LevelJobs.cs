@@ -85,7 +85,8 @@ public class LevelJobs : Play
     public void Finishing_scores_saves_and_shows_the_result()
     {
         PlayerPrefs.SetInt("ScoreCount", 100000);
-        ToLevel(1, 1);
+        ToMenu();
+        Run("tap btnLeaderboard", "wait 0.1", "tap btnPlay", "level 1 1", "wait 1.1");
         string printed = Run("move Player 4 2", "wait 0.05", "move Player 12 0.5", "wait 0.05");
         Assert.Contains("sfx Spawn on Exit", printed);
         Assert.Contains("music Victory", printed);
@@ -109,6 +110,7 @@ public class LevelJobs : Play
         Assert.Equal(2 * (50000 + 1350), Pref("ScoreCount"));
         Assert.Equal(1, Pref("Achieve1"));
         Assert.Equal(0, Pref("Achieve2"));
+        Assert.Contains("Google Play: score 51350 sent to LEADERBOARD_ID_PLACEHOLDER", printed);
     }
 
     [Fact]
@@ -170,7 +172,8 @@ public class LevelJobs : Play
         AndroidInAppPurchaseManager.bought.Add(GPaymnetManager.PREMIUM_ITEM);
         PlayerPrefs.SetInt("Level_1_Sublevel_25_Unlock", 1);
         ToLevel(1, 25);
-        Finish();
+        Assert.DoesNotContain("interstitial shown", Finish());
+        Assert.Equal(0, Pref("ShowAds"));
         Assert.Contains("scene 27: level 2-1", Run("tap btnNext", "wait 0.6"));
         Assert.Equal(2, Gm.LevelIndex);
     }

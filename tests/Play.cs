@@ -42,7 +42,8 @@ public abstract class Play : IDisposable
     // Takes star 1 and walks into the exit; the score has counted up after the wait.
     protected string Finish(bool star = true)
     {
-        return Run(star ? "move Player 4 2" : "wait 0", "wait 0.05", "move Player 12 0.5", "wait 0.05") + Run("wait 3");
+        string printed = star ? Run("move Player 4 2", "wait 0.05") : "";
+        return printed + Run("move Player 12 0.5", "wait 3.05");
     }
 
     protected string Printed { get { return printed.ToString(); } }
