@@ -88,13 +88,17 @@ namespace UnityEngine
         // when deep, in its children; nothing runs while the host is still building a scene.
         internal void Wake(bool deep)
         {
-            if (Engine.building || prefab || !activeInHierarchy) return;
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
-            {
-                if (!b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); }
-                if (b.enabled && !destroyed) Engine.Call(b, "OnEnable");
-            }
+            if (!Running) return;
+            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray()) Wake(b);
             if (deep) foreach (Transform child in transform.children.ToArray()) child.gameObject.Wake(true);
+        }
+
+        bool Running { get { return !Engine.building && !prefab && activeInHierarchy; } }
+
+        void Wake(MonoBehaviour b)
+        {
+            if (!b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); }
+            if (b.enabled && !destroyed) Engine.Call(b, "OnEnable");
         }
 
         internal GameObject Copy(Transform parent)
@@ -114,12 +118,7 @@ namespace UnityEngine
             T c = new T();
             Attach(c);
             MonoBehaviour b = c as MonoBehaviour;
-            if (b != null && !Engine.building && !prefab && activeInHierarchy)
-            {
-                b.awoken = true;
-                Engine.Call(b, "Awake");
-                if (b.enabled) Engine.Call(b, "OnEnable");
-            }
+            if (b != null && Running) Wake(b);
             return c;
         }
 
