@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour {
 		LevelStarted = false;
 		LevelPaused = false;
 		inputEnabled = true;
-		currentBots = 0;
+		currentBots = 1;
 		currentLiveBots=0;
 		
 	}
