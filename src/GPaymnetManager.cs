@@ -19,13 +19,13 @@ public class GPaymnetManager : MonoBehaviour {
 
 	public static void init () {
 
+		if (GameObject.Find ("__MainMenuManager")) {
+			mmm = GameObject.Find ("__MainMenuManager").GetComponent<MainMenuManager> ();
+		}
 		if (ListnersAdded == true) {
 			return;
 		}
 		gm = GameObject.Find ("__GameManager").GetComponent<GameManager> ();
-		if (GameObject.Find ("__MainMenuManager")) {
-			mmm = GameObject.Find ("__MainMenuManager").GetComponent<MainMenuManager> ();
-		}
 
 		SA_Singleton<AndroidInAppPurchaseManager>.instance.addEventListener ("on_product_purchased", OnProductPurchased);
 		SA_Singleton<AndroidInAppPurchaseManager>.instance.addEventListener ("on_billing_setup_finished", OnBillingConnected);

@@ -187,6 +187,11 @@ public class MenuJobs : Play
         Assert.True(Menu.btnBuy.GetComponent<UIButton>().isEnabled);
         Assert.False(Gm.isPremium);
         Assert.Equal(0, Pref("isp"));
+        // The same on a later visit to the menu.
+        Run("tap btnPlay", "level 1 1", "wait 1.1", "tap btnPause", "tap btnMainMenu", "wait 0.6", "tap btnBuy");
+        Assert.Contains("not paid", Run("tap btnBuyPremium"));
+        Assert.False(Shown("pnlBuy"));
+        Assert.True(Menu.btnBuy.GetComponent<UIButton>().isEnabled);
     }
 
     [Fact]
