@@ -378,7 +378,7 @@ public class GameMenuCommands : MonoBehaviour
 		levelTime = Time.time - levelTime;
 
 		string minutes = Mathf.Floor(levelTime / 60).ToString("00");
-		string seconds = (levelTime % 60).ToString("00");
+		string seconds = Mathf.Floor(levelTime % 60).ToString("00");
 
 		// Score starts at 240 and loses 2 per whole second, floored at 0, e.g. 45.7 s gives 240 -
 		// 90 = 150.
@@ -772,7 +772,7 @@ public class GameMenuCommands : MonoBehaviour
 		tex.Apply ();
 
 		string minutes = Mathf.Floor(levelTime / 60).ToString("00");
-		string seconds = (levelTime % 60).ToString("00");
+		string seconds = Mathf.Floor(levelTime % 60).ToString("00");
 
 		string shareText =  Localization.Get("Share Level") + "\r\n\r\n" +
 							Localization.Get("Level") + ": " + gm.LevelIndex + "-" + gm.SubLevelIndex  + "\r\n" + 
