@@ -82,7 +82,7 @@ public class BackgroundPropSpawner : MonoBehaviour {
                 float posX = facingLeft ? SpawnPosXRight : SpawnPosXLeft;
                 float posY = Random.Range(SpawnPosYBottom, SpawnPosYTop);
                 Vector3 spawnPos = new Vector3(posX, posY, transform.position.z);
-                Rigidbody2D propInstance = objPool[objCount - 1];
+                Rigidbody2D propInstance = System.Array.Find(objPool, prop => !prop.gameObject.activeSelf);
                 propInstance.transform.position = spawnPos;
                 propInstance.transform.rotation = Quaternion.identity;
                 propInstance.gameObject.SetActive(true);
@@ -134,7 +134,7 @@ public class BackgroundPropSpawner : MonoBehaviour {
                 }
                 float posX = Random.Range(SpawnPosXLeft, SpawnPosXRight);
                 Vector3 spawnPos = new Vector3(posX, posY, transform.position.z);
-                Rigidbody2D propInstance = objPool[objCount - 1];
+                Rigidbody2D propInstance = System.Array.Find(objPool, prop => !prop.gameObject.activeSelf);
                 propInstance.transform.position = spawnPos;
                 propInstance.transform.rotation = Quaternion.identity;
                 propInstance.gameObject.SetActive(true);
