@@ -154,6 +154,11 @@ public class LevelJobs : Play
     {
         ToLevel(1, 1);
         Assert.Contains("scene 2: level 1-1", Run("tap btnPause", "tap btnRestart", "wait 0.1"));
+        // The first sweeper counts after a restart as on the first play.
+        Finish();
+        Assert.Equal("1", Text("pnlEndLevel/Bots/LabelCount"));
+        Assert.Equal("1350", Text("pnlEndLevel/lblScore"));
+        Run("tap btnRestart", "wait 0.1");
         Assert.Contains("scene 1: main menu", Run("tap btnPause", "tap btnLevels", "wait 0.6"));
         Assert.True(Shown("pnlSubmenu") && !Shown("pnlMain"));
         Run("level 1 1", "wait 0.6");
@@ -203,12 +208,14 @@ public class LevelJobs : Play
     public void Sharing_the_result_sends_score_bots_and_time()
     {
         ToLevel(1, 1);
+        Run("wait 59");
         Finish();
+        Assert.Equal("00:59", Text("pnlEndLevel/Time/LabelCount"));
         string printed = Run("tap btnShare");
         Assert.False(Get<UIButton>("pnlEndLevel/btnRestart").isEnabled);
         printed += Run("wait 0.05");
         Assert.Contains("share \"Peasoupers\" with a 800x480 image:\nI finished a level!", printed);
-        Assert.Contains("Level: 1-1\nSCORE: 1350\nSweepers: 1\nTime: 00:01", printed);
+        Assert.Contains("Level: 1-1\nSCORE: 1114\nSweepers: 1\nTime: 00:59", printed);
         Assert.True(Get<UIButton>("pnlEndLevel/btnRestart").isEnabled && Gmc.btnNext.isEnabled);
     }
 
@@ -300,23 +307,30 @@ public class LevelJobs : Play
     [Fact]
     public void Props_drift_through_their_area_from_a_pool()
     {
+        UnityEngine.Random.seed = 0;
         ToLevel(1, 1);
         Rigidbody2D[] clouds = GameObject.Find("PropSpawner").GetComponentsInChildren<Rigidbody2D>(true);
         Assert.Equal(2, clouds.Length);
-        int reused = 0;
+        int reused = 0, twoAfterRecycling = 0;
         bool[] was = new bool[2];
+        float[] wasX = new float[2];
         for (int i = 0; i < 240; i++)
         {
             Run("wait 0.25");
             for (int p = 0; p < 2; p++)
             {
                 GameObject prop = clouds[p].gameObject;
-                if (prop.activeSelf) Assert.InRange(prop.transform.position.x, -20.6f, -9.4f);
+                float x = prop.transform.position.x;
+                if (prop.activeSelf) Assert.InRange(x, -20.6f, -9.4f);
+                // An active prop only drifts on, at most 2 units a second.
+                if (prop.activeSelf && was[p]) Assert.InRange((x - wasX[p]) * Math.Sign(clouds[p].velocity.x), 0f, 0.51f);
                 if (prop.activeSelf && !was[p]) reused++;
                 was[p] = prop.activeSelf;
+                wasX[p] = x;
             }
+            if (reused > 3 && was[0] && was[1]) twoAfterRecycling++;
         }
-        Assert.True(reused > 4);
+        Assert.True(reused > 8 && twoAfterRecycling > 0);
     }
 
     [Fact]
