@@ -307,7 +307,6 @@ public class LevelJobs : Play
     [Fact]
     public void Props_drift_through_their_area_from_a_pool()
     {
-        UnityEngine.Random.seed = 0;
         ToLevel(1, 1);
         Rigidbody2D[] clouds = GameObject.Find("PropSpawner").GetComponentsInChildren<Rigidbody2D>(true);
         Assert.Equal(2, clouds.Length);
