@@ -371,7 +371,7 @@ public static class Scenes
         Label("lblFPS", null).gameObject.AddComponent<FPSCounterNGUI>();
     }
 
-    // Clouds drift across a 10x4 area; bubbles rise through a 6x4 one, showCount at a time.
+    // Clouds drift across a 10x4 area without end; bubbles rise through a 6x4 one until more than showCount have left.
     static void Props(string name, BackgroundPropSpawner.Direction direction, float x, float y, float width, int showCount)
     {
         GameObject prop = Engine.Prefab(Make(direction + "Prop"));
