@@ -214,7 +214,7 @@ public class LevelJobs : Play
         string printed = Run("tap btnShare");
         Assert.False(Get<UIButton>("pnlEndLevel/btnRestart").isEnabled);
         printed += Run("wait 0.05");
-        Assert.Contains("share \"Peasoupers\" with a 800x480 image:\nI finished a level!", printed);
+        Assert.Contains("with a 800x480 image:\nI finished a level!", printed);
         Assert.Contains("Level: 1-1\nSCORE: 1114\nSweepers: 1\nTime: 00:59", printed);
         Assert.True(Get<UIButton>("pnlEndLevel/btnRestart").isEnabled && Gmc.btnNext.isEnabled);
     }

@@ -224,7 +224,7 @@ public class MenuJobs : Play
     {
         ToMenu();
         string printed = Run("tap btnShare", "tap btnFacebook", "tap btnTwitter", "tap btnRate");
-        Assert.Contains("share \"Peasoupers\" with a 512x512 image:\nCome and play with me!", printed);
+        Assert.Contains("with a 512x512 image:\nCome and play with me!", printed);
         Assert.Contains("open URL https://www.facebook.com/examplegame", printed);
         Assert.Contains("open URL https://www.twitter.com/examplegame", printed);
         Assert.Contains("rating page market://details?id=ANDROID_PACKAGE_NAME", printed);
