@@ -149,8 +149,8 @@ public class BackgroundPropSpawner : MonoBehaviour {
 
                 while (propInstance.gameObject.activeInHierarchy)
                 {
-                    // prop that has gone off the top of the area
-                    if (propInstance.transform.position.y > SpawnPosYTop + 0.5f)
+                    // prop that has gone off the top or, falling, the bottom of the area
+                    if (propInstance.transform.position.y > SpawnPosYTop + 0.5f || propInstance.transform.position.y < SpawnPosYBottom - 0.5f)
                     {
                         // Disable prop
                         propInstance.gameObject.SetActive(false);

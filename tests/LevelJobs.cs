@@ -346,6 +346,19 @@ public class LevelJobs : Play
     }
 
     [Fact]
+    public void Falling_props_leave_at_the_bottom_and_stop_after_their_show_count()
+    {
+        ToLevel(1, 1);
+        BackgroundPropSpawner spawner = Get<BackgroundPropSpawner>("PropSpawnerV");
+        spawner.minSpeed = -2;
+        spawner.maxSpeed = -1;
+        Rigidbody2D[] bubbles = spawner.GetComponentsInChildren<Rigidbody2D>(true);
+        Run("wait 60");
+        Assert.Contains(bubbles, b => b.velocity.y <= -1 && b.transform.position.y < -10.5f);
+        Assert.DoesNotContain(bubbles, b => b.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void Fire_shoots_a_rocket_the_way_the_sweeper_faces()
     {
         ToLevel(1, 1);
