@@ -103,10 +103,10 @@ public class GameManager : MonoBehaviour {
 	
 	void ClearInstances () {
 		GameObject[] objects = GameObject.FindGameObjectsWithTag("GameManager");
+		// The manager kept from an earlier scene holds the game's state, so the one waking with
+		// the new scene goes; the find's order says nothing of which is which.
 		if (objects.Length > 1) {
-			for(int i = 1; i < objects.Length; i++) {
-				DestroyImmediate(objects[i]);
-			}
+			DestroyImmediate(gameObject);
 		}
 	}
 	
