@@ -12,7 +12,7 @@ public class FPSCounterNGUI : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		fps = 1.0f / Time.deltaTime;
+		fps = 1.0f / Time.unscaledDeltaTime;
 	}
 
 	void Counter () {

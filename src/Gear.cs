@@ -49,9 +49,9 @@ public class Gear : MonoBehaviour {
 					gear.rigidbody2D.isKinematic = false;
 					gear.GetComponent<Gear>().enabled = true;
 				}
+				SoundManager.PlaySFX(gameObject, "Gear2", true);
 				foreach (GameObject disk in sawdisks) {
 					SoundManager.PlaySFX(disk, "Mechanism");
-					SoundManager.PlaySFX(gameObject, "Gear2", true);
 					SoundManager.PlaySFX(disk, "Sawdisk", true);
 					disk.GetComponent<TweenPosition>().PlayReverse();
 				}

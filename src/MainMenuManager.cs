@@ -273,9 +273,10 @@ public class MainMenuManager : MonoBehaviour
 		// Unlock first level
 		PlayerPrefs.SetInt("Level_1_Sublevel_1_Unlock", 1);
 		
-		// Reload Statistics and Levels
+		// Reload Statistics, Levels and Achievements
 		LoadStatistics();
 		LoadLevels();
+		LoadAchievements();
 
 		gm.ResetAllAchievementsAndScore();
 	}
