@@ -523,9 +523,9 @@ public class MainMenuManager : MonoBehaviour
 	/// <summary>
 	/// Scales the tapped item's position into the transition panel's space so that the transition
 	/// grows from the button: y goes up by 18 and then both axes are multiplied by 250. Scene
-	/// LevelIndex loads 0.5 seconds later so the tween can play first.
+	/// sceneIndex loads 0.5 seconds later so the tween can play first.
 	/// </summary>
-	public void LoadLevel(int LevelIndex, Vector3 itemPos) {
+	public void LoadLevel(int sceneIndex, Vector3 itemPos) {
 		// Play transition and set current level
 		
 		itemPos.x = itemPos.x * 250;
@@ -537,7 +537,7 @@ public class MainMenuManager : MonoBehaviour
 		
 		ShowPanel(0, pnlTransition, true, 0);
 		StartCoroutine(WaitForExecute(0.5f, delegate(int value) {
-			Application.LoadLevel(LevelIndex);
+			Application.LoadLevel(sceneIndex);
 		}));
 	}
 	#endregion
