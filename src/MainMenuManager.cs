@@ -199,23 +199,23 @@ public class MainMenuManager : MonoBehaviour
 	
 	#region Panels	
 	/// <summary>
-	/// Reuses one of this object's UIPlayTween components; player selects it (0 or 1), and the
+	/// Reuses one of this object's UIPlayTween components; tweenIndex selects it (0 or 1), and the
 	/// object needs at least two. Toggle direction means a hiding call must reach a panel that was
 	/// last shown forward, otherwise it plays the wrong way.
 	/// </summary>
-	private void ShowPanel(int player, GameObject panel, bool show, int group) {
-		UIPlayTween tweens = GetComponents<UIPlayTween>()[player];
-		tweens.tweenTarget = panel;
-		tweens.includeChildren = true;
-		tweens.tweenGroup = group;
-		tweens.ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;
-		tweens.playDirection = AnimationOrTween.Direction.Toggle;
+	private void ShowPanel(int tweenIndex, GameObject panel, bool show, int group) {
+		UIPlayTween playTween = GetComponents<UIPlayTween>()[tweenIndex];
+		playTween.tweenTarget = panel;
+		playTween.includeChildren = true;
+		playTween.tweenGroup = group;
+		playTween.ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;
+		playTween.playDirection = AnimationOrTween.Direction.Toggle;
 		if (show) {
-			tweens.disableWhenFinished = AnimationOrTween.DisableCondition.DoNotDisable;
+			playTween.disableWhenFinished = AnimationOrTween.DisableCondition.DoNotDisable;
 		} else {
-			tweens.disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
+			playTween.disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
 		}
-		tweens.Play(true);
+		playTween.Play(true);
 	}
 	
 	public void ShowSubmenu() {
