@@ -224,8 +224,8 @@ public class MainMenuManager : MonoBehaviour
 		pnlSubmenu.SetActive(false);
 		pnlSubmenu.SetActive(true);
 		
-		UIScrollView lx = NGUITools.FindInParents<UIScrollView>(goMenuGrid1);
-		lx.ResetPosition();
+		UIScrollView scrollView = NGUITools.FindInParents<UIScrollView>(goMenuGrid1);
+		scrollView.ResetPosition();
 	}
 	
 	public void QuitYes() {
