@@ -552,8 +552,8 @@ public class MainMenuManager : MonoBehaviour
 		
 		// The 32 rows are stacked 90 units apart from the top, so row 32 sits at 92.67616 - 31*90
 		// = -2697.32384.
-		float iPosStart = 92.67616f;
-		float iPosMove = 90f;
+		float fPosStart = 92.67616f;
+		float fPosMove = 90f;
 		// Achievement numbers 1 to 32 match the "Achieve" keys and the localization keys
 		// "Achievement n 1/2/3".
 		for (int e = 1; e <= 32; e++) {
@@ -562,8 +562,8 @@ public class MainMenuManager : MonoBehaviour
 			Transform newItem = (Transform)Instantiate(pnlAchievementItem);
 			newItem.parent = refAchievementList;
 			newItem.localScale = new Vector3(1, 1, 1);
-			float iMin = iPosStart - ((e - 1) * iPosMove);
-			newItem.localPosition = new Vector3(0, iMin, 0);
+			float fPosY = fPosStart - ((e - 1) * fPosMove);
+			newItem.localPosition = new Vector3(0, fPosY, 0);
 			newItem.GetComponent<UIDragScrollView>().scrollView = refAchievementList.parent.GetComponent<UIScrollView>();
 			
 			newItem.FindChild("MainLabel").GetComponent<UILocalize>().key = "Achievement " + e + " 1";
