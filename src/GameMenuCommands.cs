@@ -620,8 +620,8 @@ public class GameMenuCommands : MonoBehaviour
 		
 		if (sLastTime != string.Empty)
 		{
-			long lToday = Convert.ToInt64(sLastTime);
-			DateTime dtLastTime = DateTime.FromBinary(lToday);
+			long lLastTime = Convert.ToInt64(sLastTime);
+			DateTime dtLastTime = DateTime.FromBinary(lLastTime);
 			
 			// A gap of more than 5 minutes since LastTime restarts the session minute count.
 			if (DateTime.Now.Subtract(dtLastTime).TotalMinutes > 5)
