@@ -675,24 +675,24 @@ public class GameMenuCommands : MonoBehaviour
 			DateTime dtLastDie = DateTime.FromBinary(lLastDie);
 			
 			// Minutes elapsed since the LastDie timestamp.
-			double iLastDieMinutes = DateTime.Now.Subtract(dtLastDie).TotalMinutes;
+			double dLastDieMinutes = DateTime.Now.Subtract(dtLastDie).TotalMinutes;
 
-			if (iLastDieMinutes > PlayerPrefs.GetInt ("MaxLastDieMinutes", 0))
+			if (dLastDieMinutes > PlayerPrefs.GetInt ("MaxLastDieMinutes", 0))
 			{
-				PlayerPrefs.SetInt ("MaxLastDieMinutes",(int)iLastDieMinutes);
+				PlayerPrefs.SetInt ("MaxLastDieMinutes",(int)dLastDieMinutes);
 			}
 
-			if (iLastDieMinutes >= 30)
+			if (dLastDieMinutes >= 30)
 			{
 				setAchievement(24);
 			}
 			
-			if (iLastDieMinutes >= 60)
+			if (dLastDieMinutes >= 60)
 			{
 				setAchievement(25);
 			}
 			
-			if (iLastDieMinutes >= 120)
+			if (dLastDieMinutes >= 120)
 			{
 				setAchievement(26);
 			}
