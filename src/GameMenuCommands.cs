@@ -94,11 +94,9 @@ public class GameMenuCommands : MonoBehaviour
 
 		if (countPoints)
 		{
-			int addPoints;
-
 			// The shown score climbs by about 1% of the total per frame, and by at least 1, so a
 			// total of 0 or a small total still finishes.
-			addPoints = Mathf.RoundToInt(scoreCount * 0.01f);
+			int addPoints = Mathf.RoundToInt(scoreCount * 0.01f);
 			if (addPoints <= 0) {addPoints = 1;}
 
 			// Clamp so the last step lands exactly on scoreCount, which the equality check below
