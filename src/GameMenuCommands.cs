@@ -399,7 +399,7 @@ public class GameMenuCommands : MonoBehaviour
 		// limit, e.g. 1170*2 + 2*1000 = 4340.
 		if (gm.currentBots <= lm.LevelGoldenStar)
 		{
-			scoreCount = Mathf.FloorToInt(scoreCount * 2);
+			scoreCount = scoreCount * 2;
 
 			if (lm.LevelGoldenStar - gm.currentBots > 0)
 			{
