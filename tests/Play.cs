@@ -42,8 +42,8 @@ public abstract class Play : IDisposable
     // Takes star 1 and walks into the exit; the score has counted up after the wait.
     protected string Finish(bool star = true)
     {
-        string printed = star ? Run("move Player 4 2", "wait 0.05") : "";
-        return printed + Run("move Player 12 0.5", "wait 3.05");
+        string starPrinted = star ? Run("move Player 4 2", "wait 0.05") : "";
+        return starPrinted + Run("move Player 12 0.5", "wait 3.05");
     }
 
     protected string Printed { get { return printed.ToString(); } }
